@@ -1,0 +1,14 @@
+using Clients.SailPlay.Enums;
+using Newtonsoft.Json;
+
+namespace Clients.SailPlay.Base
+{
+    public class BaseSailPlayResponceContent
+    {
+        [JsonProperty("status")]
+        public ResponceStatus Status { get; set; }
+
+        [JsonProperty("message")]
+        public string Message { get; set; }
+    }
+}

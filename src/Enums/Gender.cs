@@ -1,0 +1,9 @@
+namespace Clients.SailPlay.Enums
+{
+    public enum Gender
+    {
+        None = 0,
+        Male = 1,
+        Female = 2,
+    }
+}

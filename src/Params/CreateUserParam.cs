@@ -1,0 +1,26 @@
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
+using System.Runtime.Serialization;
+using System.Text.Json.Serialization;
+
+namespace Clients.SailPlay.Params
+{
+    [System.Text.Json.Serialization.JsonConverter(typeof(StringEnumConverter))]
+    public enum CreateUserParam
+    {
+        [EnumMember(Value = "sex")]
+        Sex,
+
+        [EnumMember(Value = "first_name")]
+        FirstName,
+
+        [EnumMember(Value = "last_name")]
+        LastName,
+
+        [EnumMember(Value = "middle_name")]
+        MiddleName,
+
+        [EnumMember(Value = "birth_date")]
+        BirthDate,
+    }
+}
