@@ -1,0 +1,8 @@
+using Clients.SailPlay.Base;
+
+namespace Clients.SailPlay.ResponceContent
+{
+    public class DeletedPurchaseResponceContent : BaseSailPlayResponceContent
+    {
+    }
+}
