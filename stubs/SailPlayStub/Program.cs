@@ -61,7 +61,7 @@ public class SailPlayStore
         var user = Find(query("user_phone"), query("origin_user_id"));
         var found = Promos.Where(promo => path == "promocodes/info" ? (string)promo["number"] == query("number")
             : ((string)promo["number"]).StartsWith(query("number") ?? "") && (named == null || (int)promo["issued_to"]["id"] == (int?)user?["id"]));
-        var promocodes = Ok(("promocodes", new JsonArray(found.Select(promo => promo.DeepClone()).ToArray())));
+        JsonObject Promocodes() => Ok(("promocodes", new JsonArray(found.Select(promo => promo.DeepClone()).ToArray())));
         return path switch
         {
             "login" when new[] { "store_department_id", "store_department_key", "pin_code" }.Any(name => query(name) != (string)seed[name])
@@ -78,10 +78,10 @@ public class SailPlayStore
             "marketing-actions/calc" => Ok(("cart", Calc(query("cart"), user))),
             "purchases/new" => NewPurchase(query, user),
             "purchases/delete" => DeletePurchase(query("order_num") ?? ""),
-            "promocodes/info" => found.Any() ? promocodes : Error(-1, "Promocode not found"),
-            "promocodes/search" when named == null => promocodes,
+            "promocodes/info" => found.Any() ? Promocodes() : Error(-1, "Promocode not found"),
+            "promocodes/search" when named == null => Promocodes(),
             _ when user == null => Error(-4000, "User not found"),
-            "promocodes/search" or "promocodes/list-for-user" => promocodes,
+            "promocodes/search" or "promocodes/list-for-user" => Promocodes(),
             "users/info" => UserAnswer(user, query("history") != "0"),
             "users/update" => UserAnswer(Update(user, query), true),
             "users/tags/list" => Ok(("tags", user["tags"])),
