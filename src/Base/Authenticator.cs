@@ -49,7 +49,7 @@ namespace Clients.SailPlay.Base
 
                 if (loginContent == null)
                 {
-                    throw new AuthenticationException($"An empty response was received.");
+                    throw new AuthenticationException("An empty response was received.");
                 }
 
                 if (loginContent.Status != Enums.ResponceStatus.Ok)
@@ -66,8 +66,8 @@ namespace Clients.SailPlay.Base
 
                 if (request.Method == Method.Post || request.Method == Method.Get)
                 {
-                    request?
-                        .AddOrUpdateParameter(NameParamToken, loginContent?.Token)?
+                    request
+                        .AddOrUpdateParameter(NameParamToken, loginContent.Token)
                         .AddOrUpdateParameter(NameParamStoreDepId, SailPlayConfig.StoreDepartmentId);
                 }
 
