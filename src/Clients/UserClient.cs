@@ -85,19 +85,17 @@ namespace Clients.SailPlay.Clients
                 request.AddParameterIfNotNull(userIdParam);
                 request.AddParameterIfNotNull("history", history);
 
-                RestResponse<UserData> response;
                 if (history == HistoryDefaultValue)
                 {
-                    response = RestClient.CachedExecute<UserData>(request,
+                    return RestClient.CachedExecute<UserData>(request,
                                                         null,
                                                         AppCache,
                                                         null);
                 }
                 else
                 {
-                    response = RestClient.Execute<UserData>(request, Logger);
+                    return RestClient.Execute<UserData>(request, Logger);
                 }
-                return response;
             }
             catch (Exception e)
             {
